@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// Button for one special quest type. It shows a per-type head sprite, a tap sprite colour chosen
 /// in SetCompleted, and a red-mark badge for new state.
 /// </summary>
-public class QuestButton : BaseQuestButton
+public class QuestButton : BaseQuestButton, IPointerDownHandler, IPointerUpHandler
 {
     [SerializeField]
     private SpriteHolder questTapHolder;
@@ -47,7 +47,7 @@ public class QuestButton : BaseQuestButton
             {
                 sprite = this.heads.GetSprite(UnitsHeadsStorage.Head.radio);
                 base.SetRedMark(SpecialQuestManager.Instance.CrashQuest.IsNew);
-                base.SetCompleted(false);
+                this.SetCompleted(false);
                 break;
             }
             case QuestType.CoinsVideo:
@@ -71,7 +71,7 @@ public class QuestButton : BaseQuestButton
             {
                 sprite = this.heads.GetSprite(UnitsHeadsStorage.Head.seller);
                 base.SetRedMark(SellerManager.Instance.IsNew);
-                base.SetCompleted(false);
+                this.SetCompleted(false);
                 // This subscription is paired with the Trader branch in Unsubscribe and must stay
                 // in step with it.
                 SellerManager.Instance.IsNewStateChanged += new Action<bool>(this.OnTraderIsNewStateChanded);
@@ -87,14 +87,14 @@ public class QuestButton : BaseQuestButton
             {
                 sprite = this.heads.GetSprite(UnitsHeadsStorage.Head.fuel);
                 base.SetRedMark(SpecialQuestManager.Instance.Inbox.IsNew);
-                base.SetCompleted(false);
+                this.SetCompleted(false);
                 break;
             }
             case QuestType.Roulette:
             {
                 sprite = this.heads.GetSprite(UnitsHeadsStorage.Head.spin);
                 base.SetRedMark(SpecialQuestManager.Instance.RouletteQuest.IsNew);
-                base.SetCompleted(false);
+                this.SetCompleted(false);
                 break;
             }
             default:
@@ -134,14 +134,14 @@ public class QuestButton : BaseQuestButton
         else
         {
             base.SetRedMark(quest.IsNew);
-            base.SetCompleted(false);
+            this.SetCompleted(false);
         }
     }
 
     private void OnVideoQuestRewardClaimed()
     {
         base.SetRedMark(false);
-        base.SetCompleted(false);
+        this.SetCompleted(false);
     }
 
     private void SetQuestTap(QuestTap tap)

@@ -1,0 +1,10 @@
+public static class Corners
+{
+    public enum CornerType
+    {
+        Left,
+        Right,
+        Top,
+        Bottom
+    }
+}

@@ -1,0 +1,7 @@
+public class DropManager
+{
+    public enum RandomSeed
+    {
+        Common
+    }
+}

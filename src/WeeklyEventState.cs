@@ -1,0 +1,6 @@
+public enum WeeklyEventState
+{
+    NotStarted,
+    Running,
+    Finished
+}
