@@ -103,12 +103,12 @@ public static class Program
 
     private static FieldInfo FindField(object target, string name)
     {
-        Type type = target.GetType();
-        while (type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public) == null)
+        FieldInfo field = null;
+        for (Type type = target.GetType(); field == null; type = type.BaseType)
         {
-            type = type.BaseType;
+            field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
         }
-        return type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+        return field;
     }
 
     private static void Step(string step, QuestsPanel panel, CommonMenu menu)
