@@ -278,9 +278,12 @@ public class InboxMenu : WindowMenu
                 }, delegate(bool success)
                 {
                     Debug.Log("InboxMenu, send request done");
-                    if (success)
+                    // The panel may have been answered or rebuilt while the request was open: the
+                    // friend's current panel, if any, is the one removed.
+                    InboxMenuPanelFuel current = this.panels.OfType<InboxMenuPanelFuel>().FirstOrDefault((InboxMenuPanelFuel p) => p.FbFriend.Id == panel.FbFriend.Id && p.RequestMode == panel.RequestMode);
+                    if (success && current != null)
                     {
-                        this.SendFuel(panel);
+                        this.SendFuel(current);
                     }
                 });
             }

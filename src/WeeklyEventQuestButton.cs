@@ -61,7 +61,7 @@ public class WeeklyEventQuestButton : BaseQuestButton
     public void Init()
     {
         base.Type = QuestType.WeeklyEvent;
-        if (WeeklyEventManager.Instance.NeedShowNotification)
+        if (WeeklyEventManager.Instance.NeedShowRewardMenu)
         {
             base.PrepareToAnimateAsCompleted();
         }
