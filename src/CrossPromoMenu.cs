@@ -27,7 +27,7 @@ public class CrossPromoMenu : WindowMenu
     {
         base.Awake();
         this.buttonOpenLink.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnClickButtonLink));
-        base.HideFinished += new Action<CommonMenu>(this.OnHideMenufinished);
+        base.HideFinished += new Action<CommonMenu>(this.OnHideMenuFinished);
         base.FullscreenCloseButtonClicked.AddListener(new UnityEngine.Events.UnityAction(this.OnFullscreenCloseButtonClicked));
     }
 
@@ -69,7 +69,7 @@ public class CrossPromoMenu : WindowMenu
         base.RaiseMenuClosed();
     }
 
-    private void OnHideMenufinished(CommonMenu menu)
+    private void OnHideMenuFinished(CommonMenu menu)
     {
         if (this.openLinkOnHide)
         {

@@ -74,7 +74,7 @@ public class QuestButton : BaseQuestButton, IPointerDownHandler, IPointerUpHandl
                 this.SetCompleted(false);
                 // This subscription is paired with the Trader branch in Unsubscribe and must stay
                 // in step with it.
-                SellerManager.Instance.IsNewStateChanged += new Action<bool>(this.OnTraderIsNewStateChanded);
+                SellerManager.Instance.IsNewStateChanged += new Action<bool>(this.OnTraderIsNewStateChanged);
                 break;
             }
             case QuestType.DownloadDA:
@@ -179,7 +179,7 @@ public class QuestButton : BaseQuestButton, IPointerDownHandler, IPointerUpHandl
             }
             case QuestType.Trader:
             {
-                SellerManager.Instance.IsNewStateChanged -= new Action<bool>(this.OnTraderIsNewStateChanded);
+                SellerManager.Instance.IsNewStateChanged -= new Action<bool>(this.OnTraderIsNewStateChanged);
                 break;
             }
         }
@@ -202,7 +202,7 @@ public class QuestButton : BaseQuestButton, IPointerDownHandler, IPointerUpHandl
         this.headHolder.localPosition = localPosition;
     }
 
-    private void OnTraderIsNewStateChanded(bool isNew)
+    private void OnTraderIsNewStateChanged(bool isNew)
     {
         base.SetRedMark(isNew);
     }
