@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -26,9 +25,9 @@ public class CrossPromoMenu : WindowMenu
     protected override void Awake()
     {
         base.Awake();
-        this.buttonOpenLink.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnClickButtonLink));
-        base.HideFinished += new Action<CommonMenu>(this.OnHideMenuFinished);
-        base.FullscreenCloseButtonClicked.AddListener(new UnityEngine.Events.UnityAction(this.OnFullscreenCloseButtonClicked));
+        this.buttonOpenLink.onClick.AddListener(this.OnClickButtonLink);
+        base.HideFinished += this.OnHideMenuFinished;
+        base.FullscreenCloseButtonClicked.AddListener(this.OnFullscreenCloseButtonClicked);
     }
 
     public void Init(CrossPromoQuest quest)

@@ -35,9 +35,9 @@ public class InboxMenu : WindowMenu
     protected override void Awake()
     {
         base.Awake();
-        base.FullscreenCloseButtonClicked.AddListener(new UnityEngine.Events.UnityAction(base.RaiseMenuClosed));
+        base.FullscreenCloseButtonClicked.AddListener(base.RaiseMenuClosed);
         this.caption.text = LocalizationManager.Instance.Get("menu.Inbox.Title");
-        this.buttonAcceptAll.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnButtonAcceptAllClicked));
+        this.buttonAcceptAll.onClick.AddListener(this.OnButtonAcceptAllClicked);
         this.buttonAcceptAll.GetComponentInChildren<TextV2>().text = LocalizationManager.Instance.Get("menu.Inbox.AcceptAll");
     }
 
@@ -65,22 +65,22 @@ public class InboxMenu : WindowMenu
 
     private void Subscribe()
     {
-        FacebookManager.FbRequests.InboxChanged += new FbRequests.InboxChangedDelegate(this.OnInboxChanged);
+        FacebookManager.FbRequests.InboxChanged += this.OnInboxChanged;
         // The first sync passes allowClosing false, so an empty inbox fills the list but does not
         // close the menu on opening. Only later changes close it.
         this.OnInboxChangedInternal(FacebookManager.FbRequests.Inbox.Any<FbRequests.InboxItem>(), false);
-        FacebookManager.FbRequests.InboxLoadingStateChanged += new Action<bool>(this.OnInboxLoadingStateChanged);
+        FacebookManager.FbRequests.InboxLoadingStateChanged += this.OnInboxLoadingStateChanged;
         this.OnInboxLoadingStateChanged(FacebookManager.FbRequests.IsLoadingInbox);
-        StaminaManager.Instance.StaminaChanged += new Action<int, int>(this.OnStaminaChanged);
+        StaminaManager.Instance.StaminaChanged += this.OnStaminaChanged;
         // The same value is passed twice only to trigger a button refresh.
         this.OnStaminaChanged(StaminaManager.Instance.Stamina, StaminaManager.Instance.Stamina);
     }
 
     private void Unsubscribe()
     {
-        FacebookManager.FbRequests.InboxChanged -= new FbRequests.InboxChangedDelegate(this.OnInboxChanged);
-        FacebookManager.FbRequests.InboxLoadingStateChanged -= new Action<bool>(this.OnInboxLoadingStateChanged);
-        StaminaManager.Instance.StaminaChanged -= new Action<int, int>(this.OnStaminaChanged);
+        FacebookManager.FbRequests.InboxChanged -= this.OnInboxChanged;
+        FacebookManager.FbRequests.InboxLoadingStateChanged -= this.OnInboxLoadingStateChanged;
+        StaminaManager.Instance.StaminaChanged -= this.OnStaminaChanged;
     }
 
     private void OnInboxChanged(bool hasInboxItems, bool hasNewItems)
@@ -256,7 +256,7 @@ public class InboxMenu : WindowMenu
                 InboxMenuPanelFuel inboxMenuPanelFuel = UnityEngine.Object.Instantiate(this.panelPrefabFuel, this.scrollContent.transform, false);
                 inboxMenuPanelFuel.Init(inboxItem.Mode, inboxItem.FbFriend);
                 this.panels.Add(inboxMenuPanelFuel);
-                inboxMenuPanelFuel.ButtonClicked += new Action<InboxMenuPanelFuel>(this.OnPanelButtonClicked);
+                inboxMenuPanelFuel.ButtonClicked += this.OnPanelButtonClicked;
                 inboxMenuPanelFuel.gameObject.SetActive(true);
             }
         }

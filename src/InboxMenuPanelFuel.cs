@@ -26,7 +26,7 @@ public class InboxMenuPanelFuel : InboxMenuPanel
 
     private void Awake()
     {
-        this.button.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnButtonClicked));
+        this.button.onClick.AddListener(this.OnButtonClicked);
     }
 
     public void Init(FbRequests.RequestMode mode, FbFriend friend)

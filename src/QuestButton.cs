@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -74,7 +73,7 @@ public class QuestButton : BaseQuestButton, IPointerDownHandler, IPointerUpHandl
                 this.SetCompleted(false);
                 // This subscription is paired with the Trader branch in Unsubscribe and must stay
                 // in step with it.
-                SellerManager.Instance.IsNewStateChanged += new Action<bool>(this.OnTraderIsNewStateChanged);
+                SellerManager.Instance.IsNewStateChanged += this.OnTraderIsNewStateChanged;
                 break;
             }
             case QuestType.DownloadDA:
@@ -107,14 +106,14 @@ public class QuestButton : BaseQuestButton, IPointerDownHandler, IPointerUpHandl
         {
             this.SetHeadSprite(sprite);
         }
-        this.Button.onClick.AddListener(new UnityAction(this.OnSpecialQuestButtonClicked));
+        this.Button.onClick.AddListener(this.OnSpecialQuestButtonClicked);
     }
 
     private void CommonVideoInit()
     {
         VideoQuest quest = SpecialQuestManager.Instance.GetVideoQuest(this.Type);
         // Removed again in Unsubscribe for the same two video types.
-        quest.Claimed += new Action(this.OnVideoQuestRewardClaimed);
+        quest.Claimed += this.OnVideoQuestRewardClaimed;
         Sprite head = null;
         if (this.Type == QuestType.CoinsVideo)
         {
@@ -174,12 +173,12 @@ public class QuestButton : BaseQuestButton, IPointerDownHandler, IPointerUpHandl
             case QuestType.CoinsVideo:
             case QuestType.StaminaVideo:
             {
-                SpecialQuestManager.Instance.GetVideoQuest(base.Type).Claimed -= new Action(this.OnVideoQuestRewardClaimed);
+                SpecialQuestManager.Instance.GetVideoQuest(base.Type).Claimed -= this.OnVideoQuestRewardClaimed;
                 break;
             }
             case QuestType.Trader:
             {
-                SellerManager.Instance.IsNewStateChanged -= new Action<bool>(this.OnTraderIsNewStateChanged);
+                SellerManager.Instance.IsNewStateChanged -= this.OnTraderIsNewStateChanged;
                 break;
             }
         }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -41,16 +40,16 @@ public class QuestsPanel : MonoBehaviour
             QuestButton button = UnityEngine.Object.Instantiate(this.questButtonPrefab, base.transform, false);
             button.gameObject.SetActive(true);
             button.InitSpecial(type);
-            button.ButtonClicked += new Action<BaseQuestButton>(this.OnQuestButtonClicked);
+            button.ButtonClicked += this.OnQuestButtonClicked;
         }
         this.timeBoxesQuestButton.Init(this);
-        this.timeBoxesQuestButton.ButtonClicked += new Action<BaseQuestButton>(this.OnQuestButtonClicked);
+        this.timeBoxesQuestButton.ButtonClicked += this.OnQuestButtonClicked;
         this.weeklyEventQuestButton.Init();
-        this.weeklyEventQuestButton.ButtonClicked += new Action<BaseQuestButton>(this.OnQuestButtonClicked);
+        this.weeklyEventQuestButton.ButtonClicked += this.OnQuestButtonClicked;
         // The windows wake with the scene, so the trader content exists before Init, and start closed.
         foreach (CommonMenu menu in new CommonMenu[] { this.inboxMenu, this.traderMenu, this.crossPromoMenu })
         {
-            menu.MenuClosed += new Action<CommonMenu>(this.OnMenuClosed);
+            menu.MenuClosed += this.OnMenuClosed;
             menu.gameObject.SetActive(false);
         }
     }

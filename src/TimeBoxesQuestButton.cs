@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -23,15 +22,15 @@ public class TimeBoxesQuestButton : BaseQuestButton
             base.SetRedMark(SpecialQuestManager.Instance.TimeBoxesQuest.IsNew);
             base.SetCompleted(false);
         }
-        base.Button.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnButtonClicked));
+        base.Button.onClick.AddListener(this.OnButtonClicked);
         // Tutorial balloon, shown until the boxes are viewed for the first time.
         if (!TimeBoxes.Instance.IsTutorialDone)
         {
             string text = LocalizationManager.Instance.Get("gui.balloon.openBox");
             this.balloon = MapController.Instance.BalloonMsgManager.SpawnBalloon(text, base.Button.transform, Corners.CornerType.Right, false, 10f, false, false);
         }
-        TimeBoxes.Instance.CanClaimStateChanged += new Action<bool>(this.OnTimeBoxClaimStateChanged);
-        TimeBoxes.Instance.TimeBoxesViewed += new Action(this.OnTimeBoxesViewed);
+        TimeBoxes.Instance.CanClaimStateChanged += this.OnTimeBoxClaimStateChanged;
+        TimeBoxes.Instance.TimeBoxesViewed += this.OnTimeBoxesViewed;
     }
 
     private void OnButtonClicked()
@@ -41,8 +40,8 @@ public class TimeBoxesQuestButton : BaseQuestButton
 
     public override void Unsubscribe()
     {
-        TimeBoxes.Instance.CanClaimStateChanged -= new Action<bool>(this.OnTimeBoxClaimStateChanged);
-        TimeBoxes.Instance.TimeBoxesViewed -= new Action(this.OnTimeBoxesViewed);
+        TimeBoxes.Instance.CanClaimStateChanged -= this.OnTimeBoxClaimStateChanged;
+        TimeBoxes.Instance.TimeBoxesViewed -= this.OnTimeBoxesViewed;
         base.Unsubscribe();
     }
 

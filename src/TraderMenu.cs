@@ -22,7 +22,7 @@ public class TraderMenu : WindowMenu
     protected override void Awake()
     {
         base.Awake();
-        base.FullscreenCloseButtonClicked.AddListener(new UnityEngine.Events.UnityAction(this.RaiseMenuClosed));
+        base.FullscreenCloseButtonClicked.AddListener(this.RaiseMenuClosed);
         this.caption.text = LocalizationManager.Instance.Get("menu.trader.caption");
         this.TraderContent = this.instanceTraderContent.GetInstance<TraderContent>();
         // The content instance is created once in Awake and reused for every Init and Show.

@@ -12,13 +12,13 @@ public class WeeklyEventQuestButton : BaseQuestButton
         base.Awake();
         // Subscribed in Awake and removed in OnDestroy, not in Unsubscribe, so the timer keeps
         // updating across Unsubscribe calls.
-        WeeklyEventManager.Instance.EventData.TimerUpdated += new Action<TimeSpan>(this.OnEventTimerUpdated);
+        WeeklyEventManager.Instance.EventData.TimerUpdated += this.OnEventTimerUpdated;
     }
 
     protected override void OnDestroy()
     {
         base.OnDestroy();
-        WeeklyEventManager.Instance.EventData.TimerUpdated -= new Action<TimeSpan>(this.OnEventTimerUpdated);
+        WeeklyEventManager.Instance.EventData.TimerUpdated -= this.OnEventTimerUpdated;
     }
 
     private void OnEventTimerUpdated(TimeSpan timeLeft)
@@ -70,13 +70,13 @@ public class WeeklyEventQuestButton : BaseQuestButton
             base.SetRedMark(WeeklyEventManager.Instance.NeedShowNotification);
             base.SetCompleted(false);
         }
-        base.Button.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnButtonClicked));
-        WeeklyEventManager.Instance.NotificationUpgraded += new Action(this.OnWeeklyEventNotificationUpgraded);
+        base.Button.onClick.AddListener(this.OnButtonClicked);
+        WeeklyEventManager.Instance.NotificationUpgraded += this.OnWeeklyEventNotificationUpgraded;
     }
 
     public override void Unsubscribe()
     {
-        WeeklyEventManager.Instance.NotificationUpgraded -= new Action(this.OnWeeklyEventNotificationUpgraded);
+        WeeklyEventManager.Instance.NotificationUpgraded -= this.OnWeeklyEventNotificationUpgraded;
         base.Unsubscribe();
     }
 
