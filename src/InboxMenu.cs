@@ -68,7 +68,7 @@ public class InboxMenu : WindowMenu
         FacebookManager.FbRequests.InboxChanged += this.OnInboxChanged;
         // The first sync passes allowClosing false, so an empty inbox fills the list but does not
         // close the menu on opening. Only later changes close it.
-        this.OnInboxChangedInternal(FacebookManager.FbRequests.Inbox.Any<FbRequests.InboxItem>(), false);
+        this.OnInboxChangedInternal(FacebookManager.FbRequests.Inbox.Any(), false);
         FacebookManager.FbRequests.InboxLoadingStateChanged += this.OnInboxLoadingStateChanged;
         this.OnInboxLoadingStateChanged(FacebookManager.FbRequests.IsLoadingInbox);
         StaminaManager.Instance.StaminaChanged += this.OnStaminaChanged;
@@ -128,7 +128,7 @@ public class InboxMenu : WindowMenu
         {
             // Accept All is active only when stamina is not full and at least one SendFuel panel
             // exists.
-            gray = !this.panels.Any((InboxMenuPanel p) => p.PanelType == InboxMenuPanel.Type.Stamina && ((InboxMenuPanelFuel)p).RequestMode == FbRequests.RequestMode.SendFuel);
+            gray = !this.panels.Any(p => p.PanelType == InboxMenuPanel.Type.Stamina && ((InboxMenuPanelFuel)p).RequestMode == FbRequests.RequestMode.SendFuel);
         }
         Disabler.SetUIElementGrayscale(this.buttonAcceptAll.transform, gray, null);
     }
@@ -136,18 +136,14 @@ public class InboxMenu : WindowMenu
     private void UpdatePanelButtons()
     {
         bool isFull = StaminaManager.Instance.IsFull;
-        using (List<InboxMenuPanel>.Enumerator enumerator = this.panels.GetEnumerator())
+        foreach (InboxMenuPanel inboxMenuPanel in this.panels)
         {
-            while (enumerator.MoveNext())
+            if (inboxMenuPanel.PanelType == InboxMenuPanel.Type.Stamina)
             {
-                InboxMenuPanel inboxMenuPanel = enumerator.Current;
-                if (inboxMenuPanel.PanelType == InboxMenuPanel.Type.Stamina)
+                InboxMenuPanelFuel inboxMenuPanelFuel = (InboxMenuPanelFuel)inboxMenuPanel;
+                if (inboxMenuPanelFuel.RequestMode == FbRequests.RequestMode.SendFuel)
                 {
-                    InboxMenuPanelFuel inboxMenuPanelFuel = (InboxMenuPanelFuel)inboxMenuPanel;
-                    if (inboxMenuPanelFuel.RequestMode == FbRequests.RequestMode.SendFuel)
-                    {
-                        inboxMenuPanelFuel.SetButtonActive(!isFull);
-                    }
+                    inboxMenuPanelFuel.SetButtonActive(!isFull);
                 }
             }
         }
@@ -164,62 +160,53 @@ public class InboxMenu : WindowMenu
         // Requests needed are rounded up. For example, max 50, stamina 37 and 5 per request give
         // 13 missing, so 13 / 5 = 2 remainder 3, which makes 3 requests and 15 stamina.
         // StaminaPerFacebookRequest must be positive, since zero throws DivideByZeroException.
-        int num = StaminaManager.Instance.MaxStamina - StaminaManager.Instance.Stamina;
+        int missingStamina = StaminaManager.Instance.MaxStamina - StaminaManager.Instance.Stamina;
         int staminaPerFacebookRequest = WebConfigParams.Instance.StaminaPerFacebookRequest;
-        int num2 = num / staminaPerFacebookRequest;
-        if (num % staminaPerFacebookRequest > 0)
+        int requestsNeeded = missingStamina / staminaPerFacebookRequest;
+        if (missingStamina % staminaPerFacebookRequest > 0)
         {
-            num2++;
+            requestsNeeded++;
         }
-        List<InboxMenuPanelFuel> list = new List<InboxMenuPanelFuel>();
-        using (List<InboxMenuPanel>.Enumerator enumerator = this.panels.GetEnumerator())
+        List<InboxMenuPanelFuel> panelsToAccept = new List<InboxMenuPanelFuel>();
+        foreach (InboxMenuPanel inboxMenuPanel in this.panels)
         {
-            while (enumerator.MoveNext())
+            // Panels are taken in inbox order until enough requests are collected.
+            if (panelsToAccept.Count >= requestsNeeded)
             {
-                InboxMenuPanel inboxMenuPanel = enumerator.Current;
-                // Panels are taken in inbox order until enough requests are collected.
-                if (list.Count >= num2)
+                break;
+            }
+            if (inboxMenuPanel.PanelType == InboxMenuPanel.Type.Stamina)
+            {
+                InboxMenuPanelFuel inboxMenuPanelFuel = (InboxMenuPanelFuel)inboxMenuPanel;
+                if (inboxMenuPanelFuel.RequestMode == FbRequests.RequestMode.SendFuel)
                 {
-                    break;
-                }
-                if (inboxMenuPanel.PanelType == InboxMenuPanel.Type.Stamina)
-                {
-                    InboxMenuPanelFuel inboxMenuPanelFuel = (InboxMenuPanelFuel)inboxMenuPanel;
-                    if (inboxMenuPanelFuel.RequestMode == FbRequests.RequestMode.SendFuel)
-                    {
-                        list.Add(inboxMenuPanelFuel);
-                    }
+                    panelsToAccept.Add(inboxMenuPanelFuel);
                 }
             }
         }
-        if (list.Count == 0)
+        if (panelsToAccept.Count == 0)
         {
             return;
         }
         var reward = new QuestReward()
         {
-            Stamina = list.Count * staminaPerFacebookRequest
+            Stamina = panelsToAccept.Count * staminaPerFacebookRequest
         };
         reward.Give(true, true, DropManager.RandomSeed.Common);
         Analytics.Instance.LogRewardReceived("FBAcceptFuelAll", reward);
         // World corners run bottom-left, top-left, top-right, bottom-right. Corners 0 and 2 are
         // opposite, so their average is the button centre, where the reward animation starts.
-        Vector3[] array = new Vector3[4];
-        RectTransform component = this.buttonAcceptAll.transform.GetComponent<RectTransform>();
-        component.GetWorldCorners(array);
-        Vector3 worldPos = (array[0] + array[2]) / 2f;
+        Vector3[] corners = new Vector3[4];
+        this.buttonAcceptAll.transform.GetComponent<RectTransform>().GetWorldCorners(corners);
+        Vector3 worldPos = (corners[0] + corners[2]) / 2f;
         Game.Instance.FlyingRewardAnimator.AnimateReward(reward, delegate(RewardType rewardType, FlyingRewardAnimator.Positions positions)
         {
             positions.StartPosition = new FlyingMoney.AnimPosition(worldPos, null);
         }, null, FlyingMoney.Options.None, null, false);
         // Iterates the separate list because RemoveInboxRequest removes entries from panels.
-        using (List<InboxMenuPanelFuel>.Enumerator enumerator2 = list.GetEnumerator())
+        foreach (InboxMenuPanelFuel panel in panelsToAccept)
         {
-            while (enumerator2.MoveNext())
-            {
-                InboxMenuPanelFuel panel = enumerator2.Current;
-                this.RemoveInboxRequest(panel);
-            }
+            this.RemoveInboxRequest(panel);
         }
         this.CloseIfEmpty();
     }
@@ -247,18 +234,13 @@ public class InboxMenu : WindowMenu
     {
         // Full rebuild. Click handlers are attached only to the new instances.
         this.DestroyPanels();
-        IEnumerable<FbRequests.InboxItem> inbox = FacebookManager.FbRequests.Inbox;
-        using (IEnumerator<FbRequests.InboxItem> enumerator = inbox.GetEnumerator())
+        foreach (FbRequests.InboxItem inboxItem in FacebookManager.FbRequests.Inbox)
         {
-            while (enumerator.MoveNext())
-            {
-                FbRequests.InboxItem inboxItem = enumerator.Current;
-                InboxMenuPanelFuel inboxMenuPanelFuel = UnityEngine.Object.Instantiate(this.panelPrefabFuel, this.scrollContent.transform, false);
-                inboxMenuPanelFuel.Init(inboxItem.Mode, inboxItem.FbFriend);
-                this.panels.Add(inboxMenuPanelFuel);
-                inboxMenuPanelFuel.ButtonClicked += this.OnPanelButtonClicked;
-                inboxMenuPanelFuel.gameObject.SetActive(true);
-            }
+            InboxMenuPanelFuel inboxMenuPanelFuel = UnityEngine.Object.Instantiate(this.panelPrefabFuel, this.scrollContent.transform, false);
+            inboxMenuPanelFuel.Init(inboxItem.Mode, inboxItem.FbFriend);
+            this.panels.Add(inboxMenuPanelFuel);
+            inboxMenuPanelFuel.ButtonClicked += this.OnPanelButtonClicked;
+            inboxMenuPanelFuel.gameObject.SetActive(true);
         }
         this.UpdateButtons();
     }
@@ -280,7 +262,7 @@ public class InboxMenu : WindowMenu
                     Debug.Log("InboxMenu, send request done");
                     // The panel may have been answered or rebuilt while the request was open: the
                     // friend's current panel, if any, is the one removed.
-                    InboxMenuPanelFuel current = this.panels.OfType<InboxMenuPanelFuel>().FirstOrDefault((InboxMenuPanelFuel p) => p.FbFriend.Id == panel.FbFriend.Id && p.RequestMode == panel.RequestMode);
+                    InboxMenuPanelFuel current = this.panels.OfType<InboxMenuPanelFuel>().FirstOrDefault(p => p.FbFriend.Id == panel.FbFriend.Id && p.RequestMode == panel.RequestMode);
                     if (success && current != null)
                     {
                         this.SendFuel(current);
@@ -316,10 +298,9 @@ public class InboxMenu : WindowMenu
         };
         reward.Give(true, true, DropManager.RandomSeed.Common);
         Analytics.Instance.LogRewardReceived("FBAcceptFuelOne", reward);
-        Vector3[] array = new Vector3[4];
-        RectTransform component = panel.Button.transform.GetComponent<RectTransform>();
-        component.GetWorldCorners(array);
-        Vector3 worldPos = (array[0] + array[2]) / 2f;
+        Vector3[] corners = new Vector3[4];
+        panel.Button.transform.GetComponent<RectTransform>().GetWorldCorners(corners);
+        Vector3 worldPos = (corners[0] + corners[2]) / 2f;
         Game.Instance.FlyingRewardAnimator.AnimateReward(reward, delegate(RewardType rewardType, FlyingRewardAnimator.Positions positions)
         {
             positions.StartPosition = new FlyingMoney.AnimPosition(worldPos, null);
