@@ -28,8 +28,8 @@ public class FbRequests
         this.SetLoadingInbox(true);
         FB.GetAppRequests(delegate(List<AppRequest> requests)
         {
-            List<InboxItem> loaded = requests.Select((AppRequest r) => new InboxItem((RequestMode)Enum.Parse(typeof(RequestMode), r.Data), new FbFriend(r.FromId, r.FromName), r.Id)).ToList();
-            bool hasNewItems = loaded.Any((InboxItem item) => !this.inbox.Any((InboxItem old) => old.RequestId == item.RequestId));
+            List<InboxItem> loaded = requests.Select(r => new InboxItem(Enum.Parse<RequestMode>(r.Data), new FbFriend(r.FromId, r.FromName), r.Id)).ToList();
+            bool hasNewItems = loaded.Any(item => !this.inbox.Any(old => old.RequestId == item.RequestId));
             this.inbox = loaded;
             this.SetLoadingInbox(false);
             this.RaiseInboxChanged(hasNewItems);
@@ -38,12 +38,12 @@ public class FbRequests
 
     public void SendRequest(RequestMode mode, FbFriend[] friends, Action<bool> callback)
     {
-        FB.AppRequest(mode.ToString(), friends.Select((FbFriend f) => f.Id).ToArray(), callback);
+        FB.AppRequest(mode.ToString(), friends.Select(f => f.Id).ToArray(), callback);
     }
 
     public void RemoveInboxRequest(string friendId, RequestMode mode)
     {
-        InboxItem item = this.inbox.First((InboxItem i) => i.FbFriend.Id == friendId && i.Mode == mode);
+        InboxItem item = this.inbox.First(i => i.FbFriend.Id == friendId && i.Mode == mode);
         this.inbox.Remove(item);
         FB.DeleteAppRequest(item.RequestId);
         this.RaiseInboxChanged(false);

@@ -104,9 +104,9 @@ public class GameTests
         SellerManager.Instance.SetIsNew(true);
         Assert.True(RedMark(trader));
         Transform head = Field<Transform>(trader, "headHolder");
-        ((IPointerDownHandler)trader).OnPointerDown(new PointerEventData());
+        trader.OnPointerDown(new PointerEventData());
         Assert.Equal(-3f, head.localPosition.y);
-        ((IPointerUpHandler)trader).OnPointerUp(new PointerEventData());
+        trader.OnPointerUp(new PointerEventData());
         Assert.Equal(0f, head.localPosition.y);
 
         QuestButton video = (QuestButton)QuestButton(panel, QuestType.CoinsVideo);
