@@ -212,8 +212,7 @@ public class QuestButton : BaseQuestButton, IPointerDownHandler, IPointerUpHandl
     /// </summary>
     public override void SetCompleted(bool isCompleted)
     {
-        QuestType type = base.Type;
-        switch (type)
+        switch (base.Type)
         {
             case QuestType.CrashSupport:
             case QuestType.Inbox:
@@ -221,33 +220,26 @@ public class QuestButton : BaseQuestButton, IPointerDownHandler, IPointerUpHandl
                 this.SetQuestTap(QuestTap.Red);
                 break;
             }
+            case QuestType.TimeBoxes:
+            case QuestType.RateGame:
+            case QuestType.Trader:
+            case QuestType.DownloadDA:
+            case QuestType.Roulette:
+            case QuestType.WeeklyEvent:
+            {
+                this.SetQuestTap(QuestTap.Green);
+                break;
+            }
+            case QuestType.CoinsVideo:
+            case QuestType.StaminaVideo:
+            case QuestType.DailyQuest:
+            {
+                this.SetQuestTap(isCompleted ? QuestTap.Gold : QuestTap.Green);
+                break;
+            }
             default:
             {
-                switch (type)
-                {
-                    case QuestType.TimeBoxes:
-                    case QuestType.RateGame:
-                    case QuestType.Trader:
-                    case QuestType.DownloadDA:
-                    case QuestType.Roulette:
-                    case QuestType.WeeklyEvent:
-                    {
-                        this.SetQuestTap(QuestTap.Green);
-                        break;
-                    }
-                    case QuestType.CoinsVideo:
-                    case QuestType.StaminaVideo:
-                    case QuestType.DailyQuest:
-                    {
-                        this.SetQuestTap(!isCompleted ? QuestTap.Green : QuestTap.Gold);
-                        break;
-                    }
-                    default:
-                    {
-                        throw new InvalidOperationException("unexpected QuestType: " + base.Type);
-                    }
-                }
-                break;
+                throw new InvalidOperationException("unexpected QuestType: " + base.Type);
             }
         }
     }
