@@ -1,16 +1,17 @@
 using System;
+using System.Collections.Generic;
 
 namespace Amazon.CognitoSync.SyncManager
 {
     public class MySyncSuccessEventArgs : EventArgs
     {
-        internal MySyncSuccessEventArgs(System.Collections.Generic.List<Record> updatedRecords)
+        internal MySyncSuccessEventArgs(List<Record> updatedRecords)
         {
             // Stores the passed list reference, not a copy; null is kept as is.
             this.UpdatedRecords = updatedRecords;
         }
 
-        public System.Collections.Generic.List<Record> UpdatedRecords
+        public List<Record> UpdatedRecords
         {
             get;
             private set;
